@@ -88,7 +88,7 @@ namespace SOLVITIX
 			for (int i=0; i<count_; ++i)
 			{
 				// Subtracting 48 turns char '0' to '9' into 0 to 9.
-				int	num	=num_[i].GetHashCode() - 48;
+				int	num	=num_[i] - 48;
 
 				rect	=mImgs[i].rectTransform;
 				rect.gameObject.SetActive(true);
