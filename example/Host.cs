@@ -132,8 +132,8 @@ namespace Example
 					var scroll = (ScrollRect)Make(typeof(ScrollRect), "mScrollRect", t);
 					given["mIcons"] = 6;
 					given["mScrollRect"] = scroll;
-					given["mTextStory"] = Label("mTextStory", scroll.content, 5).GetComponentsInChildren<Text>(true)[0];
-					given["mTextHelp"] = Label("mTextHelp", scroll.content, 6).GetComponentsInChildren<Text>(true)[0];
+					given["mTextStory"] = Label("mTextStory", scroll.content, 4).GetComponentsInChildren<Text>(true)[0];
+					given["mTextHelp"] = Label("mTextHelp", scroll.content, 5).GetComponentsInChildren<Text>(true)[0];
 					given["mPrefab"] = Row(typeof(HelpItem), scroll.content);
 					break;
 				case PopupOption _:

@@ -31,28 +31,31 @@ namespace UnityEngine
 		{
 			GameObject src = (_original as Component)?.gameObject ?? (GameObject)_original;
 			var map = new Dictionary<Object, Object>();
-			GameObject clone = CloneTree(src, map);
+			GameObject clone = CloneTree(src, null, map);
 			clone.name = src.name + "(Clone)";
 			foreach (var pair in map.Where(_p => _p.Key is Component))
 				for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
 							f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
+			clone.mActive = src.mActive;
 			if (_parent != null)
 				clone.transform.SetParent(_parent, false);
 			clone.Awaken();
 			return map[_original];
 		}
 
-		private static GameObject CloneTree(GameObject _src, Dictionary<Object, Object> _map)
+		// The copy is built under an inactive root, so that no Awake runs before its fields are set.
+		private static GameObject CloneTree(GameObject _src, Transform _parent, Dictionary<Object, Object> _map)
 		{
-			var go = new GameObject(_src.name) { mActive = _src.mActive };
+			var go = new GameObject(_src.name) { mActive = _parent != null && _src.mActive };
+			go.transform.SetParent(_parent, false);
 			_map[_src] = go;
 			_map[_src.transform] = go.transform;
 			foreach (Component c in _src.mComponents.Skip(1))
 				_map[c] = go.Add(c.GetType(), false);
 			foreach (Transform child in _src.transform.mChildren)
-				CloneTree(child.gameObject, _map).transform.SetParent(go.transform, false);
+				CloneTree(child.gameObject, go.transform, _map);
 			return go;
 		}
 
