@@ -220,11 +220,12 @@ namespace Example
 
 		private static object Parse(string _word, Type _type) => _type.IsEnum ? Enum.Parse(_type, _word) : Convert.ChangeType(_word, _type, CultureInfo.InvariantCulture);
 
-		/// <summary>Calls the public method on the n-th component that has it under the topmost active object on the canvas.</summary>
+		/// <summary>Calls the public method on the n-th component that has it, under the topmost active object on the canvas that has one.</summary>
 		public static void Click(string _method, int _n = 0)
 		{
-			Transform top = Enumerable.Range(0, Canvas.childCount).Select(Canvas.GetChild).Last(_t => _t.gameObject.activeSelf);
-			MonoBehaviour target = top.GetComponentsInChildren<MonoBehaviour>().Where(_b => _b.GetType().GetMethod(_method, Type.EmptyTypes) != null).ElementAt(_n);
+			MonoBehaviour target = Enumerable.Range(0, Canvas.childCount).Select(Canvas.GetChild).Where(_t => _t.gameObject.activeSelf).Reverse()
+				.Select(_t => _t.GetComponentsInChildren<MonoBehaviour>().Where(_b => _b.GetType().GetMethod(_method, Type.EmptyTypes) != null).ToList())
+				.First(_list => _list.Count > 0)[_n];
 			target.GetType().GetMethod(_method, Type.EmptyTypes).Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
 		}
 

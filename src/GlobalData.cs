@@ -10,7 +10,7 @@ namespace SOLVITIX
 	public class GlobalData
 	{
 		#region PROPERTY
-		public static int nCurrentLevel = 1;
+		public static int nCurrentLevel = Stage.GetCurrStage();
 		public static GameObject objPlayerCharactor;
 		#endregion // PROPERTY
 	}
