@@ -204,7 +204,7 @@ namespace Example
 				target = go.GetComponent<MonoBehaviour>();
 			}
 			Type type = target.GetType();
-			string name = type.GetMethod("Show", new[] { typeof(RectTransform) }) != null || type == typeof(ToastMsg) ? "Show" : "Set";
+			string name = type.GetMethods().Any(_m => _m.Name == "Show") ? "Show" : "Set";
 			MethodInfo method = type.GetMethods().Where(_m => _m.Name == name && _m.GetParameters().Count(Typed) == _args.Length)
 				.OrderByDescending(_m => _m.DeclaringType == type).ThenByDescending(_m => _m.GetParameters().Count(_p => !Typed(_p))).First();
 			int k = 0;
