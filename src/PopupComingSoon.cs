@@ -28,6 +28,7 @@ namespace SOLVITIX
             }
             // The callback is cleared after it runs, so a repeated OK press cannot fire it twice.
             mOnClose = null;
+            Hide();
         }
         #endregion // EVENT_FUNCTION
 	}

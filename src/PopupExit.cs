@@ -41,7 +41,7 @@ namespace SOLVITIX
         {
 
             // Trim removes the leading zero-width space before the link is opened.
-            Wand.OpenGmg("\u200Bhttps://play.google.com/store/apps/dev?id=DEVELOPER_ID".Trim());
+            Wand.OpenGmg("\u200Bhttps://play.google.com/store/apps/dev?id=DEVELOPER_ID".Trim('\u200B'));
         }
         #endregion // EVENT_FUNCTION
     }

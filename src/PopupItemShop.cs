@@ -84,6 +84,7 @@ namespace SOLVITIX
             ButtonManager.Instance.bPurchaseCheck = true;
             User.ShowVideoAds(PARENT, (_b) =>
             {
+                ButtonManager.Instance.bPurchaseCheck = false;
                 if (_b)
                 {
                     int nEitem_ = (int)mItemType;
@@ -123,8 +124,7 @@ namespace SOLVITIX
                         ButtonManager.Instance.ButtonItem2();
                     }
 
-                    // On a failed ad this flag stays set and the popup stays open.
-                    ButtonManager.Instance.bPurchaseCheck = false;
+                    // On a failed ad the popup stays open.
                     base.Hide();
                 }
             });

@@ -44,7 +44,7 @@ namespace Tests
 			screen = Run("click ClickOK", "click ClickNext");
 			Assert.Contains("PopupComingSoon", screen);
 			Assert.DoesNotContain("PopupStageClear", screen);
-			Run("click ClickOK", "click Hide", "show PopupStageClear 85 20000");
+			Run("click ClickOK", "show PopupStageClear 85 20000");
 			Assert.Contains("_onMenu called", Out.ToString());
 			Assert.DoesNotContain("PopupReview", Host.Screen());
 		}
@@ -128,6 +128,11 @@ namespace Tests
 			Item.AddCnt(Item.eItem.ITEM2, 1);
 			Run("show PopupItemShop ITEM2", "click ClickFree");
 			Assert.Equal(1, Item.GetCnt(Item.eItem.ITEM2));
+
+			// A failed ad leaves the shop open and purchases unblocked.
+			AdsMgr.Instance.SkipVideo = true;
+			Assert.Contains("PopupItemShop", Run("show PopupItemShop ITEM2", "click ClickFree"));
+			Assert.False(ButtonManager.Instance.bPurchaseCheck);
 		}
 
 		[Fact]
@@ -253,7 +258,7 @@ namespace Tests
 			Run("show PopupExit");
 			Assert.Contains(AdsMgr.eBANNER_TYPE.middle, AdsMgr.Instance.SHOWING);
 			Run("click ClickMoreGame", "click ClickBack");
-			Assert.Contains("application: open URL", Out.ToString());
+			Assert.Contains("application: open URL https://play.google.com/", Out.ToString(), System.StringComparison.Ordinal);
 			Assert.Empty(AdsMgr.Instance.SHOWING);
 			bool quit = false;
 			Application.quitting += () => quit = true;
@@ -265,16 +270,16 @@ namespace Tests
 		public void ReviewOpensTheRatingPageAndIsKept()
 		{
 			Assert.Equal("", Run("show PopupReview", "click ClickOK"));
-			Assert.Contains("market://details", Out.ToString());
+			Assert.Contains("application: open URL market://details", Out.ToString(), System.StringComparison.Ordinal);
 			User.SAVE_DATA = null;
 			Assert.True(User.SAVE_DATA.is_review);
 		}
 
 		[Fact]
-		public void ComingSoonRunsItsCallbackOnceAndIgnoresBack()
+		public void ComingSoonIgnoresBackAndClosesOnOKRunningItsCallbackOnce()
 		{
-			Run("show PopupComingSoon", "click ClickBack", "click ClickOK", "click ClickOK");
-			Assert.Contains("PopupComingSoon", Host.Screen());
+			Assert.Contains("PopupComingSoon", Run("show PopupComingSoon", "click ClickBack"));
+			Assert.DoesNotContain("PopupComingSoon", Run("click ClickOK"));
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(Out.ToString(), "_onClose called"));
 		}
 
