@@ -31,7 +31,7 @@ namespace SOLVITIX
 		#endregion // PROPERTY
 
 		#region FUNCTION
-		public static float GetVaule(eType _type)
+		public static float GetValue(eType _type)
 		{
 			if (mValues == null)
 			{

@@ -44,7 +44,7 @@ namespace SOLVITIX
         /// </summary>
         private int mStep = 0;
         private List<CSReward> mRewards = null;
-        #endregion // Property
+        #endregion // PROPERTY
 
         #region VIRTUAL_FUNCTION
         private void OnDestroy()

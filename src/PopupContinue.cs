@@ -75,7 +75,7 @@ namespace SOLVITIX
             User.GOLD -= mNeedGold;
             User.Save();
 
-            PopupGameOver.AddContiueCount();
+            PopupGameOver.AddContinueCount();
             Flurry.SendEvent("STAGE_CONTINUE_GOLD", "stage", GlobalData.nCurrentLevel.ToString());
 
             // The continue callback replaces the close callback, so closing runs the continue path

@@ -56,27 +56,27 @@ namespace SOLVITIX
 
             // The price grows with the number of earlier continues: 0 uses the base cost, 1 to 3
             // use GOLD1 to GOLD3, and 4 or more use GOLD4.
-            int nAmountGold = (int)Balance.GetVaule(Balance.eType.CONTINUE_NEED_GOLD);
+            int nAmountGold = (int)Balance.GetValue(Balance.eType.CONTINUE_NEED_GOLD);
             if (GetContinueCount() == 1)
             {
-                nAmountGold = (int)Balance.GetVaule(Balance.eType.CONTINUE_NEED_GOLD1);
+                nAmountGold = (int)Balance.GetValue(Balance.eType.CONTINUE_NEED_GOLD1);
             }
             else if (GetContinueCount() == 2)
             {
-                nAmountGold = (int)Balance.GetVaule(Balance.eType.CONTINUE_NEED_GOLD2);
+                nAmountGold = (int)Balance.GetValue(Balance.eType.CONTINUE_NEED_GOLD2);
             }
             else if (GetContinueCount() == 3)
             {
-                nAmountGold = (int)Balance.GetVaule(Balance.eType.CONTINUE_NEED_GOLD3);
+                nAmountGold = (int)Balance.GetValue(Balance.eType.CONTINUE_NEED_GOLD3);
             }
             else if (GetContinueCount() >= 4)
             {
-                nAmountGold = (int)Balance.GetVaule(Balance.eType.CONTINUE_NEED_GOLD4);
+                nAmountGold = (int)Balance.GetValue(Balance.eType.CONTINUE_NEED_GOLD4);
             }
 
             PopupContinue popupContinue = Make<PopupContinue>("PopupContinue");
 
-            popupContinue.Show(PARENT, (int)Balance.GetVaule(Balance.eType.CONTINUE_TURN_QTY), nAmountGold, () =>
+            popupContinue.Show(PARENT, (int)Balance.GetValue(Balance.eType.CONTINUE_TURN_QTY), nAmountGold, () =>
             {
                 // Continuing closes this popup with _onContinue, so neither the menu callback nor
                 // the retry callback runs.
@@ -240,7 +240,7 @@ namespace SOLVITIX
             s_nContinueCount = 0;
         }
 
-        public static void AddContiueCount()
+        public static void AddContinueCount()
         {
             ++s_nContinueCount;
         }

@@ -27,7 +27,7 @@ namespace SOLVITIX
         #endregion // SERIALIZEFIELD
 
         #region PROPERTY
-        private Action mOnRefesh = null;
+        private Action mOnRefresh = null;
 		private List<GoldShopItem> mGoldShopItems = new List<GoldShopItem>();
 		#endregion // PROPERTY
 
@@ -39,7 +39,7 @@ namespace SOLVITIX
 				mGoldShopItems.Clear();
 			}
 			mGoldShopItems = null;
-            mOnRefesh = null;
+            mOnRefresh = null;
         }
 
 		public void Show(RectTransform _parent, Action _onRefresh, Action _onClose)
@@ -105,7 +105,7 @@ namespace SOLVITIX
 
 			}
 
-			mOnRefesh = _onRefresh;
+			mOnRefresh = _onRefresh;
 		}
 
         private void ClickButton(int _id)
@@ -139,7 +139,7 @@ namespace SOLVITIX
 
 		/// <summary>
 		/// Gold is saved first and the displays are refreshed after, including the caller's display
-		/// through mOnRefesh.
+		/// through mOnRefresh.
 		/// </summary>
 		private void ApplyGold(int _gold)
 		{
@@ -147,9 +147,9 @@ namespace SOLVITIX
 			User.Save();
 
 			mGoldDisplayer.Refresh();
-			if (mOnRefesh != null)
+			if (mOnRefresh != null)
 			{
-				mOnRefesh();
+				mOnRefresh();
 			}
 		}
         #endregion // FUNCTION

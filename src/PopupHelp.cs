@@ -96,11 +96,11 @@ namespace SOLVITIX
                     fLineY_ -= LINE_OFFSET_Y;
                 }
             }
-            Vector2 v2Sie_ = mScrollRect.content.sizeDelta;
+            Vector2 v2Size_ = mScrollRect.content.sizeDelta;
             // The content height is the total laid-out depth plus one extra offset, so the last
             // row can scroll fully into view.
-            v2Sie_.y = -(fLineY_ - LINE_OFFSET_Y);
-            mScrollRect.content.sizeDelta = v2Sie_;
+            v2Size_.y = -(fLineY_ - LINE_OFFSET_Y);
+            mScrollRect.content.sizeDelta = v2Size_;
             mPrefab.gameObject.SetActive(false);
 		}
 		#endregion // FUNCTION

@@ -26,9 +26,9 @@ namespace SOLVITIX
         private static bool bClickBuy = false;
 
 
-        #endregion // Property
+        #endregion // PROPERTY
 
-        #region FUNTION
+        #region FUNCTION
         public void Show(RectTransform _parent, Item.eItem _eitem, Action _onClose)
         {
             base.Show(_parent, _onClose);

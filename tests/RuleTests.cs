@@ -16,7 +16,7 @@ namespace Tests
 			{
 				Assert.Contains("mTextCost \"" + cost + "\"", Run("show PopupGameOver 4 2500"));
 				Run("click ClickBack", "click ClickMenu");
-				PopupGameOver.AddContiueCount();
+				PopupGameOver.AddContinueCount();
 			}
 		}
 
