@@ -130,9 +130,9 @@ namespace SOLVITIX
             });
         }
 
-        private void ApplyAddCnt(int _a)
+        private void ApplyAddCnt(int _cnt)
         {
-            Item.AddCnt(mItemType, _a);
+            Item.AddCnt(mItemType, _cnt);
             Item.Save();
         }
 

@@ -78,12 +78,12 @@ namespace SOLVITIX
 
             // Scales glyphs so their height equals mFontSize, with bounds times 100 taken as
             // pixels.
-            float popupScale = mFontSize / (mSpriteNums[0].bounds.size.y * 100);
-            float nWidth = (mSpriteNums[0].bounds.size.x * 100) * popupScale;
+            float scale_ = mFontSize / (mSpriteNums[0].bounds.size.y * 100);
+            float width_ = (mSpriteNums[0].bounds.size.x * 100) * scale_;
 
 			// Centers the row, so three digits 30 wide with offset 0 start at x = -30.
-			float	startPos_	=-((count_-1) * (nWidth+_xoffset)) * 0.5f;
-			float	addOffset_	=(nWidth+_xoffset);
+			float	startPos_	=-((count_-1) * (width_+_xoffset)) * 0.5f;
+			float	addOffset_	=(width_+_xoffset);
 
 			for (int i=0; i<count_; ++i)
 			{
@@ -92,7 +92,7 @@ namespace SOLVITIX
 
 				rect	=mImgs[i].rectTransform;
 				rect.gameObject.SetActive(true);
-				rect.localScale		=Vector3.one * popupScale;
+				rect.localScale		=Vector3.one * scale_;
 				vec3_				=rect.anchoredPosition3D;
 				vec3_.x				=startPos_;
 				rect.anchoredPosition	=vec3_;
