@@ -116,7 +116,7 @@ namespace SOLVITIX
                     else if (mItemType == Item.eItem.ITEM3)
                     {
 
-                        if(SkillManager.Instance != null && SkillManager.Instance.GetSkillCode() != 11111)
+                        if(SkillManager.Instance != null && SkillManager.Instance.GetSkillCode() != SkillManager.ITEM_SKILL_CODE)
                         { 
                             ApplyAddCnt(1);
                         }

@@ -7,7 +7,7 @@ namespace SOLVITIX {
         {
             // Trim drops the leading zero-width space before the store link is opened.
             Magic.Wand.OpenRate("\u200Bmarket://details?id=com.example.puzzlegame".Trim('\u200B'));
-            // Marks the review as done so stage 85 does not ask again.
+            // Marks the review as done so the last stage does not ask again.
             User.SAVE_DATA.is_review = true;
             User.Save();
             ClickBack();

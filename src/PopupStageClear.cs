@@ -99,8 +99,8 @@ namespace SOLVITIX
             User.ReportAchievements();
 
             
-			// The review prompt opens once at stage 85 unless a review was already given.
-			if (_stage == 85 && !User.SAVE_DATA.is_review)
+			// The review prompt opens once at the last stage unless a review was already given.
+			if (_stage == Stage.MAX_CNT && !User.SAVE_DATA.is_review)
 				Popup.Make<PopupReview>("PopupReview").Show(PARENT);
 
             StartCoroutine(ShowRoutine(_stage, _score));

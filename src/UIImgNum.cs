@@ -87,8 +87,8 @@ namespace SOLVITIX
 
 			for (int i=0; i<count_; ++i)
 			{
-				// Subtracting 48 turns char '0' to '9' into 0 to 9.
-				int	num	=num_[i] - 48;
+				// Subtracting '0' turns char '0' to '9' into 0 to 9.
+				int	num	=num_[i] - '0';
 
 				rect	=mImgs[i].rectTransform;
 				rect.gameObject.SetActive(true);
