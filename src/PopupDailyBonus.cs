@@ -22,9 +22,8 @@ namespace SOLVITIX
         {
             base.Show(_parent, _onClose);
 
-            int nEtype = (int)_gift_type;
             // The enum values start at 1, so 1 maps to mIcons[0].
-            mImgIcon.sprite = mIcons[nEtype - 1];
+            mImgIcon.sprite = mIcons[(int)_gift_type - 1];
 
             mTextCnt.text = string.Format("x{0}", _cnt);
         }

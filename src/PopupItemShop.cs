@@ -38,9 +38,8 @@ namespace SOLVITIX
             Item.Book itemBook = Item.GetBook(mItemType);
             
             mTextItemName.text = Item.GetName(_eitem);
-            int nEitem_ = (int)_eitem;
             // Item enum values start at 1, so mSprites is indexed from value - 1.
-            mImg.sprite = mSprites[nEitem_ - 1];
+            mImg.sprite = mSprites[(int)_eitem - 1];
 
             IAP.Book iapBook = IAP.GetBook(itemBook.IAP_ID);
             mTextGainCnt.text = string.Format("x{0}", iapBook.IAP_QTY.ToString());
@@ -63,8 +62,7 @@ namespace SOLVITIX
                 ButtonManager.Instance.bPurchaseCheck = false;
                 if (_result)
                 {
-                    int nEitem_ = (int)mItemType;
-                    Flurry.SendEvent("BUY_ITEM_" + nEitem_, "stage", GlobalData.nCurrentLevel.ToString());
+                    Flurry.SendEvent("BUY_ITEM_" + (int)mItemType, "stage", GlobalData.nCurrentLevel.ToString());
                     ApplyAddCnt(IAP.GetBook(itemBook.IAP_ID).IAP_QTY);
 
                     // A static flag that other code reads through GetBuyClick and clears through
@@ -87,8 +85,7 @@ namespace SOLVITIX
                 ButtonManager.Instance.bPurchaseCheck = false;
                 if (_b)
                 {
-                    int nEitem_ = (int)mItemType;
-                    Flurry.SendEvent("BUY_ITEM_FREE_" + nEitem_, "stage", GlobalData.nCurrentLevel.ToString());
+                    Flurry.SendEvent("BUY_ITEM_FREE_" + (int)mItemType, "stage", GlobalData.nCurrentLevel.ToString());
 
                     // The free unit is added only when the item is not already active; the
                     // matching item button is pressed in either case.

@@ -59,10 +59,10 @@ namespace SOLVITIX
 				rectTransform.SetParent(parent);
 				rectTransform.localScale = mPrefab.localScale;
 				// For example, i=5 lands at the right column (x=142), at y = 235 - 2*95 = 45.
-				rectTransform.localPosition = new Vector3((i % 2) == 0 ? -LIST_X : LIST_X, LIST_SY - (int)(i / 2) * LIST_OFFSET_Y, 0f);
+				rectTransform.localPosition = new Vector3((i % 2) == 0 ? -LIST_X : LIST_X, LIST_SY - i / 2 * LIST_OFFSET_Y, 0f);
 
 				mLanguageItems.Add(rectTransform.GetComponent<LanguageItem>());
-				mLanguageItems[i].Set(TextData.GetIDX(User.SAVE_DATA.language) == i ? true : false, i, (_idx) =>
+				mLanguageItems[i].Set(TextData.GetIDX(User.SAVE_DATA.language) == i, i, (_idx) =>
 				{
 					ClickButton(_idx);
 				});
@@ -87,7 +87,7 @@ namespace SOLVITIX
 		{
 			for (int i = 0; i < mLanguageItems.Count; ++i)
 			{
-				mLanguageItems[i].IsSelect = (i == _idx) ? true : false;
+				mLanguageItems[i].IsSelect = (i == _idx);
 			}
 			mSystemLanguage = TextData.GetSystemLanguage(_idx);
 		}

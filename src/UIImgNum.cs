@@ -53,9 +53,7 @@ namespace SOLVITIX
 				return;
 			}
 
-			string	num_		=string.Empty;
-			
-			num_	=_n.ToString();
+			string	num_		=_n.ToString();
 
 			int		count_		=num_.Length;
 			Vector3	vec3_		=Vector3.zero;
